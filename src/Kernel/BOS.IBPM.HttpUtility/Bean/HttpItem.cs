@@ -7,12 +7,15 @@ namespace Kingdee.BOS.IBPM.Utils
     /// </summary>
     public class HttpItem
     {
-        private string _method = "GET";
-        private string _contentType = "application/x-www-form-urlencoded";
-        private int _timeout = 30000;
-        private bool _keepAlive = true;
-        private bool _allowAutoRedirect = true;
-        private WebHeaderCollection _header = new WebHeaderCollection();
+        public HttpItem()
+        {
+            this.Method = "GET";
+            this.ContentType = "application/x-www-form-urlencoded";
+            this.Timeout = 30000;
+            this.KeepAlive = true;
+            this.AllowAutoRedirect = true;
+            this.Header = new WebHeaderCollection();
+        }
 
         /// <summary>
         /// 请求URL
@@ -22,11 +25,7 @@ namespace Kingdee.BOS.IBPM.Utils
         /// <summary>
         /// 请求方式，默认GET
         /// </summary>
-        public string Method
-        {
-            get { return _method; }
-            set { _method = value; }
-        }
+        public string Method { get; set; }
 
         /// <summary>
         /// 请求标头Accept
@@ -36,11 +35,7 @@ namespace Kingdee.BOS.IBPM.Utils
         /// <summary>
         /// 请求内容类型，默认application/x-www-form-urlencoded
         /// </summary>
-        public string ContentType
-        {
-            get { return _contentType; }
-            set { _contentType = value; }
-        }
+        public string ContentType { get; set; }
 
         /// <summary>
         /// 客户端访问信息
@@ -50,11 +45,7 @@ namespace Kingdee.BOS.IBPM.Utils
         /// <summary>
         /// 超时时间(毫秒)，默认30000
         /// </summary>
-        public int Timeout
-        {
-            get { return _timeout; }
-            set { _timeout = value; }
-        }
+        public int Timeout { get; set; }
 
         /// <summary>
         /// 来源地址
@@ -64,29 +55,17 @@ namespace Kingdee.BOS.IBPM.Utils
         /// <summary>
         /// 是否保持连接，默认true
         /// </summary>
-        public bool KeepAlive
-        {
-            get { return _keepAlive; }
-            set { _keepAlive = value; }
-        }
+        public bool KeepAlive { get; set; }
 
         /// <summary>
         /// 是否跟随重定向，默认true
         /// </summary>
-        public bool AllowAutoRedirect
-        {
-            get { return _allowAutoRedirect; }
-            set { _allowAutoRedirect = value; }
-        }
+        public bool AllowAutoRedirect { get; set; }
 
         /// <summary>
         /// 其它请求标头
         /// </summary>
-        public WebHeaderCollection Header
-        {
-            get { return _header; }
-            set { _header = value; }
-        }
+        public WebHeaderCollection Header { get; set; }
 
         /// <summary>
         /// Post数据类型
