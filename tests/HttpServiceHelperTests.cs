@@ -142,6 +142,7 @@ namespace Kingdee.BOS.IBPM.Tests
             Assert.Equal("tok", HttpServiceHelper.GetJsonTagByKey("{\"data\":{\"auth\":{\"token\":\"tok\"}},\"code\":0}", "data.auth.token"));
             Assert.Equal("http://h/a?x=1&y=2", HttpServiceHelper.JointUrlParameters("http://h/a", new Dictionary<string, string> { { "x", "1" }, { "y", "2" } }));
             Assert.Equal("http://h/a", HttpServiceHelper.JointUrlParameters("http://h/a", new Dictionary<string, string>()));
+            Assert.Equal("http://h/a?q=a%26b%3Dc%20%E4%B8%AD", HttpServiceHelper.JointUrlParameters("http://h/a", new Dictionary<string, string> { { "q", "a&b=c 中" } }));
         }
     }
 }

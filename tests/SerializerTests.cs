@@ -1,4 +1,5 @@
 using System.Xml;
+using Kingdee.BOS;
 using Kingdee.BOS.IBPM.Core;
 using Kingdee.BOS.IBPM.Model.Element;
 using Kingdee.BOS.Orm;
@@ -33,6 +34,8 @@ namespace Kingdee.BOS.IBPM.Tests
                 Assert.Equal("Agree", line.Name[1033]);
             }
             Assert.Equal("<Line />", serializer.Serialize(new LineElement()));
+            Assert.Equal("<Line><Name>/2052/</Name></Line>", serializer.Serialize(Line(null)));
+            Assert.False(IBPMSerializeBinder.Current.BindEqualsFunc(typeof(LocaleValue), object.Equals)(Line("同意").Name, null));
         }
 
         [Fact]
@@ -45,6 +48,7 @@ namespace Kingdee.BOS.IBPM.Tests
             Assert.Equal("发送订单", node.Name[2052]);
             Assert.Equal(xml, serializer.SerializeToString(node));
             Assert.Throws<XmlException>(() => serializer.DeserializeFromString("<Gateway />"));
+            Assert.False(new IBPMFlowDcxmlBinder().BindEqualsFunc(typeof(LocaleValue), object.Equals)(node.Name, null));
         }
 
         [Fact]

@@ -90,7 +90,7 @@ namespace Kingdee.BOS.IBPM.Core
                         return false;
                     }
 
-                    if (la.Count<KeyValuePair<int, string>>() != lb.Count<KeyValuePair<int, string>>())
+                    if (lb == null || la.Count<KeyValuePair<int, string>>() != lb.Count<KeyValuePair<int, string>>())
                     {
                         return false;
                     }

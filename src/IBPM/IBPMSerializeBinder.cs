@@ -97,7 +97,7 @@ namespace Kingdee.BOS.IBPM.Core
                         return false;
                     }
 
-                    if (la.Count<KeyValuePair<int, string>>() != lb.Count<KeyValuePair<int, string>>())
+                    if (lb == null || la.Count<KeyValuePair<int, string>>() != lb.Count<KeyValuePair<int, string>>())
                     {
                         return false;
                     }
@@ -155,7 +155,7 @@ namespace Kingdee.BOS.IBPM.Core
                         sb.Append("/");
                         sb.Append(v.Key);
                         sb.Append("/");
-                        sb.Append(v.Value.Replace("/", "//"));
+                        sb.Append(v.Value?.Replace("/", "//"));
                     }
 
                     return sb.ToString();

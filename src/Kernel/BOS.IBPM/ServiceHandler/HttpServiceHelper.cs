@@ -302,7 +302,7 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
             var assemblyList = new List<string>();
             foreach (var kv in parameters)
             {
-                assemblyList.Add(string.Format("{0}={1}", kv.Key, kv.Value));
+                assemblyList.Add(string.Format("{0}={1}", Uri.EscapeDataString(kv.Key), Uri.EscapeDataString(kv.Value)));
             }
             return string.Join("&", assemblyList);
         }
