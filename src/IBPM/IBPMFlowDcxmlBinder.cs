@@ -42,11 +42,7 @@ namespace Kingdee.BOS.IBPM.Core
 
         public static DcxmlSerializer GetIntance()
         {
-            DcxmlBinder endpoint = new IBPMFlowDcxmlBinder();
-
-            DcxmlSerializer serialize = new IBPMSerializer(endpoint);
-
-            return serialize;
+            return new IBPMSerializer(new IBPMFlowDcxmlBinder());
         }
 
         public void AddDataEntityType(string elementName, IDataEntityType type)
@@ -112,11 +108,9 @@ namespace Kingdee.BOS.IBPM.Core
 
         protected override Action<ISimpleProperty, System.Xml.XmlReader, object> BindReadAction(Type dataType, Action<ISimpleProperty, System.Xml.XmlReader, object> defaultAction)
         {
-            Action<ISimpleProperty, System.Xml.XmlReader, object> actionFunc = null;
-
             if (typeof(ILocaleValue).IsAssignableFrom(dataType) && !IsSaveToDatabase)
             {
-                actionFunc = (property, reader, entity) =>
+                return (property, reader, entity) =>
                 {
                     ILocaleValue lv = (ILocaleValue)property.GetValue(entity);
                     if (lv == null)
@@ -153,8 +147,6 @@ namespace Kingdee.BOS.IBPM.Core
 
                     property.SetValue(entity, lv);
                 };
-
-                return actionFunc;
             }
 
             return base.BindReadAction(dataType, defaultAction);
@@ -162,12 +154,10 @@ namespace Kingdee.BOS.IBPM.Core
 
         public override Func<ISimpleProperty, object, object, string> BindToStringFunc(Type dataType, Func<ISimpleProperty, object, object, string> defaultFunc, out bool isCData)
         {
-            Func<ISimpleProperty, object, object, string> func = null;
-
             if (typeof(ILocaleValue).IsAssignableFrom(dataType) && !IsSaveToDatabase)
             {
                 isCData = false;
-                func = (property, dataEntity, value) =>
+                return (property, dataEntity, value) =>
                 {
                     if (value == null)
                     {
@@ -199,8 +189,6 @@ namespace Kingdee.BOS.IBPM.Core
 
                     return sb.ToString();
                 };
-
-                return func;
             }
 
             return base.BindToStringFunc(dataType, defaultFunc, out isCData);

@@ -58,8 +58,7 @@ namespace Kingdee.BOS.IBPM.Core
                 }
             }
 
-            IBPMSerializeBinder endpoint = new IBPMSerializeBinder(dts);
-            _current = endpoint;
+            _current = new IBPMSerializeBinder(dts);
         }
 
         public override IDataEntityType GetDataEntityType(object dataEntity)

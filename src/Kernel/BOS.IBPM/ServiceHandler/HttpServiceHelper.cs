@@ -104,8 +104,7 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
                     }
                     JSONObject oApiPara = new JSONObject();
                     oApiPara.Add("parameters", parameters);
-                    var ct = parameters.Count == 0 ? new byte[0] : Encoding.UTF8.GetBytes(oApiPara.ToJSONString());
-                    httpItem.PostdataByte = ct;
+                    httpItem.PostdataByte = parameters.Count == 0 ? new byte[0] : Encoding.UTF8.GetBytes(oApiPara.ToJSONString());
                 }
                 else
                 {
@@ -120,15 +119,13 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
                     }
                     httpItem.PostDataType = PostDataType.Byte;
                     var postDataStr = BuildUrlQueryString(tmpUrlParaDic);
-                    var ct = postDataStr == string.Empty ? new byte[0] : Encoding.UTF8.GetBytes(postDataStr);
-                    httpItem.PostdataByte = ct;
+                    httpItem.PostdataByte = postDataStr == string.Empty ? new byte[0] : Encoding.UTF8.GetBytes(postDataStr);
                 }
             }
 
             httpItem.Method = "1" == ObjectUtils.GetString(serviceParas["RequestType"]) ? "POST" : "GET";
 
-            HttpResult ret = new HttpRequestUtility().SendHttpRequest(httpItem);
-            return ret;
+            return new HttpRequestUtility().SendHttpRequest(httpItem);
         }
         #endregion
 
@@ -163,8 +160,7 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
             }
             oHttpServicePars.Put("BodyParams", bodyParams);
             oHttpServicePars.Put("RequestType", "1");
-            HttpResult ret = SendData(oHttpServicePars, isTest);
-            return ret;
+            return SendData(oHttpServicePars, isTest);
         }
         #endregion
 
@@ -208,8 +204,7 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
             oHttpServicePars.Put("BodyParams", bodyParams);
             oHttpServicePars.Put("HeadParams", headParams);
             oHttpServicePars.Put("RequestType", "1");
-            HttpResult ret = SendData(oHttpServicePars, isTest);
-            return ret;
+            return SendData(oHttpServicePars, isTest);
         }
 
         /// <summary>
