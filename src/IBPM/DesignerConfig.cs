@@ -14,7 +14,7 @@ namespace Kingdee.BOS.IBPM.Core
 
         public DesignerConfig(IEnumerable<Assembly> assemblies)
         {
-            List<Assembly> list = assemblies.ToList<Assembly>();
+            List<Assembly> list = assemblies.ToList();
             this.Assemblies = new Assembly[list.Count + 1];
             list.CopyTo(this.Assemblies, 0);
             this.Assemblies[list.Count] = Assembly.GetExecutingAssembly();

@@ -86,7 +86,7 @@ namespace Kingdee.BOS.IBPM.Core
                         return false;
                     }
 
-                    if (lb == null || la.Count<KeyValuePair<int, string>>() != lb.Count<KeyValuePair<int, string>>())
+                    if (lb == null || la.Count() != lb.Count())
                     {
                         return false;
                     }
