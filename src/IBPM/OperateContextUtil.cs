@@ -100,10 +100,10 @@ namespace Kingdee.BOS.IBPM
         /// <returns></returns>
         public static ActionOperationData GetActionOperationData(this OperateOption operateContext)
         {
-            ActionOperationData acciontOpData = null;
-            operateContext.TryGetVariableValue<ActionOperationData>("IBPM_ActionOperationData", out acciontOpData);
+            ActionOperationData actionOperationData = null;
+            operateContext.TryGetVariableValue<ActionOperationData>("IBPM_ActionOperationData", out actionOperationData);
 
-            return acciontOpData;
+            return actionOperationData;
         }
 
         /// <summary>

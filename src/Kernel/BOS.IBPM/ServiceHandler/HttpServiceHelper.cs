@@ -294,12 +294,12 @@ namespace Kingdee.BOS.IBPM.ServiceHandler
             {
                 return string.Empty;
             }
-            var assemblyList = new List<string>();
+            var keyValueList = new List<string>();
             foreach (var kv in parameters)
             {
-                assemblyList.Add(string.Format("{0}={1}", Uri.EscapeDataString(kv.Key), Uri.EscapeDataString(kv.Value)));
+                keyValueList.Add(string.Format("{0}={1}", Uri.EscapeDataString(kv.Key), Uri.EscapeDataString(kv.Value)));
             }
-            return string.Join("&", assemblyList);
+            return string.Join("&", keyValueList);
         }
     }
 }
